@@ -98,6 +98,7 @@ public class Game_Controller : MonoBehaviour
                 // mission 2 maps to index 15.
                 LevelNo = (PlayerPrefs.GetInt("Level") - 1) + 15;
             }
+            else LevelNo = PlayerPrefs.GetInt("Level") - 1;
         }
         else LevelNo = PlayerPrefs.GetInt("Level") - 1;
 
@@ -635,6 +636,7 @@ public class Game_Controller : MonoBehaviour
         {
             TotalTime = 100f;
         }
+        Time_Chk = false;
         if (Constants.isSoundOn())
         {
             gameObject.GetComponent<AudioSource>().enabled = false;

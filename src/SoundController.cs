@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class SoundController : MonoBehaviour
+{
+    public static SoundController instance;
+    public AudioClip InGameMusic;
+    //--------------------
+    void Awake()
+    {
+        instance = this;
+    }
+    //--------------------
+    public void PlayInGameMusic()
+    {
+        AudioSource Source = gameObject.GetComponent<AudioSource>();
+        Source.clip = InGameMusic;
+        Source.Play();
+    }
+}
