@@ -14,8 +14,9 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public IEnumerator Body;
             public string Method;
-            public float Due;
+            public double Due;
         }
+        internal static double Now; // scaled time, kept in double so that long runs stay exact
         internal static List<Routine> Routines = new List<Routine>();
         internal static List<Object> Doomed = new List<Object>();
         static HashSet<(Collider, Collider)> Touching = new HashSet<(Collider, Collider)>();
@@ -36,9 +37,9 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Live().Where(b => b.started))
                 if (b && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 
-            Time.time += Time.deltaTime;
+            Now += Time.deltaTime;
             foreach (Routine r in Routines.ToList())
-                if (Routines.Contains(r) && r.Due <= Time.time + 1e-4f && r.Owner) Advance(r);
+                if (Routines.Contains(r) && r.Due <= Now + 1e-4 && r.Owner) Advance(r);
             Contacts();
 
             foreach (Object o in Doomed.ToList()) if (o is GameObject g) Remove(g);
@@ -77,7 +78,7 @@ namespace UnityEngine
                 Call(r.Owner, r.Method);
             }
             else if (!r.Body.MoveNext()) Routines.Remove(r);
-            else r.Due = Time.time + (r.Body.Current is WaitForSeconds w ? w.seconds : 0);
+            else r.Due = Now + (r.Body.Current is WaitForSeconds w ? w.seconds : 0);
         }
 
         // Two enabled colliders touch when no farther apart than the sum of their radii;

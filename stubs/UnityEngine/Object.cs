@@ -3,6 +3,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -41,8 +42,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (Object part in map.Values.ToList())
                 for (System.Type t = part.GetType(); t != typeof(Component) && t != typeof(GameObject); t = t.BaseType)
-                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                                                  | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         object v = f.GetValue(part);
                         if (v is Object o && map.ContainsKey(o)) f.SetValue(part, map[o]);
@@ -148,7 +148,7 @@ namespace UnityEngine
         }
         public void StopAllCoroutines() => Engine.Routines.RemoveAll(r => ReferenceEquals(r.Owner, this) && r.Method == null);
         public void Invoke(string methodName, float time) =>
-            Engine.Routines.Add(new Engine.Routine { Owner = this, Method = methodName, Due = Time.time + time });
+            Engine.Routines.Add(new Engine.Routine { Owner = this, Method = methodName, Due = Engine.Now + time });
         public static void print(object message) => System.Console.WriteLine(message);
     }
 

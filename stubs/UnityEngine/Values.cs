@@ -50,7 +50,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, timeScale = 1, time;
+        public static float deltaTime, timeScale = 1;
+        public static float time => (float)Engine.Now;
     }
 
     public static class Random
