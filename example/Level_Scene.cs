@@ -124,7 +124,7 @@ public static class Level_Scene
 
         // Levels: the same places in every level; 2 to 5 guards, 15 levels a mission.
         GameObject[] Jail = { Obj("Jail_0", z: -50), Obj("Jail_1", z: -40) };
-        GameObject Start = Obj("Start_Pos", z: -30), Door = Obj("LockPickUp_Door", x: 10, z: -30), Code_Door = Obj("Passcode_Door", x: 20, z: -30);
+        GameObject Start = Obj("Start_Pos", z: -30), Door = Obj("LockPickUp_Door", x: 10, z: -30);
         GameObject[] Spots = new GameObject[5];
         Game_Controller.Enemy_Move_Points[] Moves = new Game_Controller.Enemy_Move_Points[5];
         for (int g = 0; g < 5; g++)
@@ -143,14 +143,11 @@ public static class Level_Scene
             int n = 2 + l % 4;
             C.Levels[l] = new Game_Controller.Level_Design
             {
-                Level_name = "Level " + (l + 1),
                 E_NotAlert = 1,
                 PlayerInJail_Pos = Jail,
                 PlayerStartPosition = Start,
                 LockPickUp_Door = Door,
-                Passcode_Door = Code_Door,
                 EnemyPostions = Spots[..n],
-                CCTVS = new GameObject[0],
                 E_Pos = Moves[..n],
                 Passcode_Provider = n - 1,
                 Timer = 30 + 15 * n,

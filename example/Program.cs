@@ -91,12 +91,18 @@ public static class Program
         List<string> UI = new List<string>();
         Shown(Game_Controller.Instance.mainCanvas.transform, UI);
         Console.WriteLine("screen: " + string.Join(" | ", UI));
+        Game_Controller C = Game_Controller.Instance;
         GameObject Heli = GameObject.Find("Helicopter");
         Heli_Behaviour H = Heli.GetComponent<Heli_Behaviour>();
-        Console.WriteLine("timeScale " + Time.timeScale + ", player " + Game_Controller.Instance.Player.transform.position
-            + ", guards left " + Guards().Count + ", alarm " + (Game_Controller.Instance.GetComponent<AudioSource>().enabled ? "on" : "off")
-            + ", helicopter " + (H.Alert_Heli ? "ALERTED" : "on its path") + " at " + Heli.transform.position
-            + ", its light on " + H.Heli_light.GetComponent<LineRenderer>().GetPosition(1));
+        Console.WriteLine("timeScale " + Time.timeScale + ", player " + C.Player.transform.position + " " + C.Player.GetComponent<Animator>().lastTrigger
+            + ", alarm " + (C.GetComponent<AudioSource>().enabled ? "on" : "off")
+            + ", drops lying: " + string.Join(" ", C.Drop_Objs.Select(d => d.name + "(Clone)").Where(n => GameObject.Find(n))));
+        Console.WriteLine("guards left " + Guards().Count + ": " + string.Join(", ", Guards().Select(g =>
+            g.GetComponent<Enemy_Behaviour>().Enemy_Attack + " " + g.GetComponent<Enemy_Behaviour>().StartState + " at " + g.transform.position)));
+        Console.WriteLine("helicopter " + (H.Alert_Heli ? "ALERTED" : "on its path") + " at " + Heli.transform.position
+            + ", its light on " + H.Heli_light.GetComponent<LineRenderer>().GetPosition(1) + ", icon " + Heli.GetComponent<MapMarker>().markerSprite?.name
+            + ", sirens " + (GameObject.Find("Heli_detection").GetComponent<AudioSource>().isPlaying ? "on" : "off")
+            + ", cruiser detectors " + string.Join(" ", C.P_Cruiser.Select(c => c.GetComponent<Collider>().enabled ? "on" : "off")));
     }
     static void Shown(Transform T, List<string> UI)
     {
@@ -106,7 +112,9 @@ public static class Program
             if (!G.activeInHierarchy) continue;
             Text Tx = G.GetComponent<Text>();
             Image Im = G.GetComponent<Image>();
-            UI.Add(G.name + (Tx ? " \"" + Tx.text + "\"" : Im ? " " + Im.fillAmount.ToString(CultureInfo.InvariantCulture) : ""));
+            Animator A = G.GetComponent<Animator>();
+            UI.Add(G.name + (Tx ? " \"" + Tx.text + "\"" : Im ? " " + Im.fillAmount.ToString(CultureInfo.InvariantCulture) : "")
+                + (A && A.lastTrigger != null ? " [" + A.lastTrigger + "]" : ""));
             Shown(G.transform, UI);
         }
     }
