@@ -88,16 +88,17 @@ public static class Program
             Console.WriteLine("(scene " + SceneManager.GetActiveScene().buildIndex + ": the menu is not in this project; type start to play a level)");
             return;
         }
-        List<string> UI = new List<string>();
-        Shown(Game_Controller.Instance.mainCanvas.transform, UI);
-        Console.WriteLine("screen: " + string.Join(" | ", UI));
         Game_Controller C = Game_Controller.Instance;
+        List<string> UI = new List<string>();
+        Shown(C.mainCanvas.transform, UI);
+        Console.WriteLine("screen: " + string.Join(" | ", UI));
+        List<GameObject> Left = Guards();
         GameObject Heli = GameObject.Find("Helicopter");
         Heli_Behaviour H = Heli.GetComponent<Heli_Behaviour>();
         Console.WriteLine("timeScale " + Time.timeScale + ", player " + C.Player.transform.position + " " + C.Player.GetComponent<Animator>().lastTrigger
             + ", alarm " + (C.GetComponent<AudioSource>().enabled ? "on" : "off")
             + ", drops lying: " + string.Join(" ", C.Drop_Objs.Select(d => d.name + "(Clone)").Where(n => GameObject.Find(n))));
-        Console.WriteLine("guards left " + Guards().Count + ": " + string.Join(", ", Guards().Select(g =>
+        Console.WriteLine("guards left " + Left.Count + ": " + string.Join(", ", Left.Select(g =>
             g.GetComponent<Enemy_Behaviour>().Enemy_Attack + " " + g.GetComponent<Enemy_Behaviour>().StartState + " at " + g.transform.position)));
         Console.WriteLine("helicopter " + (H.Alert_Heli ? "ALERTED" : "on its path") + " at " + Heli.transform.position
             + ", its light on " + H.Heli_light.GetComponent<LineRenderer>().GetPosition(1) + ", icon " + Heli.GetComponent<MapMarker>().markerSprite?.name
