@@ -436,6 +436,8 @@ public class Game_Controller : MonoBehaviour
     {
         print("level completed");
         StartCoroutine(StartPlayerDanceAnim());
+        // The level is over, so the time limit or lock running out during the win sequence fails nothing.
+        Time_Chk = true;
 
         Gameplay_Panel.SetActive(false);
         Player.GetComponent<Player_BehaviourController>().PlayerBehaviour_OnBtnReleased();
@@ -511,7 +513,7 @@ public class Game_Controller : MonoBehaviour
         // No continue is offered when the loss came from a failed lock pick or a wrong code.
         if (F_Lock.GetComponent<Moving_Pin>().False_Lock == false && C_Lock.GetComponent<CodePanel>().False_Code == false)
         {
-            if (AdsManager.Instance.HasRewardedVideo())
+            if (AdsManager.Instance && AdsManager.Instance.HasRewardedVideo())
                 ContinueBtns[0].SetActive(true);
             else
                 ContinueBtns[1].SetActive(true);

@@ -67,7 +67,9 @@ public class Heli_detection : MonoBehaviour
                 }
             }
             // Assumes the CC detector sits two levels below the car root; with no CC in range
-            // Near_CarDetector stays from an earlier scan or is null.
+            // Near_CarDetector stays from an earlier scan, or is null and, with no car to escape to,
+            // the helicopter is not alerted.
+            if (Near_CarDetector == null) { Heli.GetComponent<Heli_Behaviour>().Alert_Heli = false; return; }
             NearCar = Near_CarDetector.transform.parent.transform.parent.gameObject;
             Near_CarDetector.GetComponent<Enemy_FrontView>().Kill_Colliders();
             // The collider stays off until DetectAgain so the player cannot retrigger the alert

@@ -154,6 +154,7 @@ public class LevelTests
     {
         Play(15);
         Close_Hint();
+        Level_Scene.Wait(80); // the time runs out during the win sequence
         GC.Level_Complete();
         Assert.False(GC.Gameplay_Panel.activeSelf);
         Level_Scene.Wait(10);
@@ -163,16 +164,17 @@ public class LevelTests
         Assert.Single(GC.GCA_Part, p => p.activeSelf);
         Level_Scene.Wait(6);
         Assert.True(GC.Lvl_Completed.activeSelf && !GC.GC_Anim.activeSelf);
-        Assert.Equal("18 Secs", GC.T.text);
+        Assert.Equal("98 Secs", GC.T.text);
         Assert.InRange(int.Parse(GC.Acc.text.TrimEnd('%')), 70, 89);
         Assert.Equal(16, PlayerPrefs.GetInt("UnlockedLevels"));
         Assert.Equal("2_1", PlayerPrefs.GetString("unlockedMissions"));
         Assert.Equal(0, Time.timeScale);
     }
 
-    static void Fail(bool video, int cash)
+    static void Fail(bool video, int cash, bool ads = true)
     {
         Play(video: video, cash: cash);
+        if (!ads) AdsManager.Instance = null;
         PlayerPrefs.SetFloat("Xp", 0.5f);
         Close_Hint();
         Level_Scene.Wait(60.8f); // the time runs out
@@ -185,11 +187,12 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void Level_failed_shows_cash_xp_and_the_continue_on_offer(bool video)
+    [InlineData(false, true)]
+    [InlineData(true, true)]
+    [InlineData(false, false)]
+    public void Level_failed_shows_cash_xp_and_the_continue_on_offer(bool video, bool ads)
     {
-        Fail(video, 300);
+        Fail(video, 300, ads);
         Assert.Equal("300", GC.Cash_Txt.text);
         Assert.Equal(0.5f, GC.Xp_Img.fillAmount);
         Assert.Equal(new[] { video, !video, false }, GC.ContinueBtns.Select(b => b.activeSelf));
@@ -242,6 +245,9 @@ public class LevelTests
         Assert.Equal(Pos("Start_Pos"), GC.Player.transform.position);
         GC.Alert_AllCrusiers();
         Assert.All(GC.P_Cruiser, c => Assert.False(c.GetComponent<Collider>().enabled));
+        GC.Player.transform.position = Pos("Heli_detection");
+        Engine.Step(0);
+        Assert.False(GameObject.Find("Helicopter").GetComponent<Heli_Behaviour>().Alert_Heli); // no car to escape to
         GC.Show_Tip();
         GC.Cash_Picked();
         GC.Call_Animation();
