@@ -75,7 +75,6 @@ public class Game_Controller : MonoBehaviour
     //--------------------
     void Start()
     {
-        bool True_State = true;
         if (AdsManager.Instance)
         {
             AdsManager.Instance.HideBanner();
@@ -141,13 +140,11 @@ public class Game_Controller : MonoBehaviour
                     break;
             }
 
-            bool B_Val = Levels[LevelNo].E_Pos[ew].Walk;
-
-            if (B_Val == false)
+            if (Levels[LevelNo].E_Pos[ew].Walk == false)
             {
                 En.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Idle;
             }
-            else if (B_Val == True_State)
+            else
             {
                 En.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Walk2D;
 
@@ -376,38 +373,35 @@ public class Game_Controller : MonoBehaviour
         }
         //----------------
 
-        if (GameObject.Find("Lock"))
+        GameObject L = GameObject.Find("Lock");
+        if (L)
         {
-            GameObject L = GameObject.Find("Lock");
-            if (L)
+            LockTime = LockTime - Time.deltaTime;
+            if ((int)LockTime >= 0)
             {
-                LockTime = LockTime - Time.deltaTime;
-                if ((int)LockTime >= 0)
+                Lock_Txt.text = "Remaining Time : " + ((int)LockTime).ToString();
+                if ((int)LockTime < 20)
                 {
-                    Lock_Txt.text = "Remaining Time : " + ((int)LockTime).ToString();
-                    if ((int)LockTime < 20)
+                    if (!Alarm_Chk)
                     {
-                        if (!Alarm_Chk)
+                        if (Constants.isSoundOn())
                         {
-                            if (Constants.isSoundOn())
-                            {
-                                gameObject.GetComponent<AudioSource>().enabled = true;
-                            }
-                            Alarm_Chk = true;
+                            gameObject.GetComponent<AudioSource>().enabled = true;
                         }
+                        Alarm_Chk = true;
                     }
                 }
-                else
+            }
+            else
+            {
+                if (!Time_Chk)
                 {
-                    if (!Time_Chk)
-                    {
-                        // Lock_Chk lets the fail panel hide the lock UI; False_Lock also keeps the
-                        // continue buttons hidden for this loss.
-                        Lock_Chk = true;
-                        F_Lock.GetComponent<Moving_Pin>().False_Lock = true;
-                        Level_GameOver();
-                        Time_Chk = true;
-                    }
+                    // Lock_Chk lets the fail panel hide the lock UI; False_Lock also keeps the
+                    // continue buttons hidden for this loss.
+                    Lock_Chk = true;
+                    F_Lock.GetComponent<Moving_Pin>().False_Lock = true;
+                    Level_GameOver();
+                    Time_Chk = true;
                 }
             }
         }
