@@ -291,18 +291,18 @@ public class Game_Controller : MonoBehaviour
         // or above the guard count never triggers it.
         if (EnemyKilled == Levels[LevelNo].Passcode_Provider)
         {
-            // D picks which of the first three codes is the real one; Passcode_Texts needs at
-            // least three entries beyond Passcode_imgs for the mirrored copies at i + 3.
-            int D = Random.Range(0, 3);
+            // Real_Code_Index picks which of the first three codes is the real one; Passcode_Texts
+            // needs at least three entries beyond Passcode_imgs for the mirrored copies at i + 3.
+            int Real_Code_Index = Random.Range(0, 3);
             for (int i = 0; i <= Passcode_imgs.Length - 1; i++)
             {
                 Passcode_imgs[i].SetActive(true);
-                // Each image gets its own random code, so only the one at index D opens the door;
-                // codes lie in 1111 to 9998 since the upper bound is exclusive.
+                // Each image gets its own random code, so only the one at Real_Code_Index opens the
+                // door; codes lie in 1111 to 9998 since the upper bound is exclusive.
                 Code = Random.Range(1111, 9999);
                 Passcode_Texts[i].text = Code.ToString();
                 Passcode_Texts[i + 3].text = Code.ToString();
-                if (D == i)
+                if (Real_Code_Index == i)
                 {
                     PassCode = Code;
                 }

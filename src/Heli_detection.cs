@@ -10,14 +10,13 @@ public class Heli_detection : MonoBehaviour
     public GameObject Heli, Near_CarDetector, NearCar, Player;
     public Collider[] Cols;
     public AudioClip[] Sounds;
-    private int i, p;
+    private int CC_Found;
     private float Dis;
     public bool Alert;
     //--------------------
     void Start()
     {
-        i = 0;
-        p = 0;
+        CC_Found = 0;
         Player = GameObject.Find("Player");
     }
     //-----------------------
@@ -32,9 +31,8 @@ public class Heli_detection : MonoBehaviour
                 Alert = false;
                 gameObject.transform.parent.gameObject.GetComponent<Heli_Behaviour>().GoAway();
                 NearCar = null;
-                // p counts candidates found in the last scan; resetting it makes the next scan
-                // take its first hit as the starting nearest.
-                p = 0;
+                // Resetting CC_Found makes the next scan take its first hit as the starting nearest.
+                CC_Found = 0;
                 StartCoroutine(DetectAgain());
                 gameObject.GetComponent<AudioSource>().Stop();
             }
@@ -53,7 +51,7 @@ public class Heli_detection : MonoBehaviour
             {
                 if (col.gameObject.name == "CC")
                 {
-                    if (p == 0)
+                    if (CC_Found == 0)
                     {
                         Near_CarDetector = col.gameObject;
                         Dis = Vector3.Distance(gameObject.transform.position, col.transform.position);
@@ -63,7 +61,7 @@ public class Heli_detection : MonoBehaviour
                         Near_CarDetector = col.gameObject;
                         Dis = Vector3.Distance(gameObject.transform.position, col.transform.position);
                     }
-                    p += 1;
+                    CC_Found += 1;
                 }
             }
             // Assumes the CC detector sits two levels below the car root; with no CC in range
