@@ -13,7 +13,7 @@ public class Heli_Behaviour : MonoBehaviour
     [HideInInspector]
     public bool Alert_Heli, Call_Once;
 
-    //-------------------Behaviour below---
+    //-------------------
     void Start()
     {
         LR = Heli_light.GetComponent<LineRenderer>();
